@@ -18,6 +18,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 		private System.Windows.Forms.SplitContainer splitContainer1;
 		private System.Windows.Forms.TreeView treeViewDevices;
 		private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem exportInformationToXMLFileToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem editToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem deleteToolStripMenuItem;
@@ -898,6 +899,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmMain));
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.exportInformationToXMLFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.editToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.deleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -947,10 +949,18 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             // fileToolStripMenuItem
             // 
             this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.exportInformationToXMLFileToolStripMenuItem,
             this.exitToolStripMenuItem});
             this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
             this.fileToolStripMenuItem.Size = new System.Drawing.Size(35, 20);
             this.fileToolStripMenuItem.Text = "File";
+            // 
+            // exportInformationToXMLFileToolStripMenuItem
+            // 
+            this.exportInformationToXMLFileToolStripMenuItem.Name = "exportInformationToXMLFileToolStripMenuItem";
+            this.exportInformationToXMLFileToolStripMenuItem.Size = new System.Drawing.Size(103, 22);
+            this.exportInformationToXMLFileToolStripMenuItem.Text = "Export";
+            this.exportInformationToXMLFileToolStripMenuItem.Click += new System.EventHandler(this.exportInformationToXMLFileToolStripMenuItem_Click);
             // 
             // exitToolStripMenuItem
             // 
