@@ -233,10 +233,11 @@ namespace Intermec.Application.SmartSystems.AssetViewer
                         // This descends through existing nodes that share the same name at each
                         // level, so it merges the new chain into the tree. Only the first
                         // unmatched part of the chain is added. Each new chain has exactly one
-                        // child per level, which is why Nodes[0] is used.
+                        // child per level, which is why Nodes[0] is used; the nameless leaf ends
+                        // the descent, as Mono's IndexOfKey matches an empty key.
                         TreeNodeCollection tn2 = treeViewAttributes.Nodes;
                         int index = tn2.IndexOfKey(tn.Name);
-                        while (index >= 0)
+                        while (index >= 0 && tn.Nodes.Count > 0)
                         {
                             tn2 = tn2[index].Nodes;
                             tn = tn.Nodes[0];

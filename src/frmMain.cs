@@ -560,9 +560,10 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 						// Merge the freshly built chain (root object down to one attribute leaf)
 						// into the existing tree: descend while a node with the same Name exists
 						// at each level, then attach the remaining unmatched part. Each chain node
-						// has exactly one child, so Nodes[0] follows the chain.
+						// has exactly one child, so Nodes[0] follows the chain; the nameless leaf
+						// ends it, as Mono's IndexOfKey matches an empty key.
 						int index = collection.IndexOfKey(parentTreeNode.Name);
-						while(index >= 0)
+						while(index >= 0 && parentTreeNode.Nodes.Count > 0)
 						{
 							collection = collection[index].Nodes;
 							parentTreeNode = parentTreeNode.Nodes[0];
@@ -689,7 +690,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 					
 					TreeNodeCollection collection = rootDeviceNode.Nodes;
 					int index = collection.IndexOfKey(parentTreeNode.Name);
-					while(index >= 0)
+					while(index >= 0 && parentTreeNode.Nodes.Count > 0)
 					{
 						collection = collection[index].Nodes;
 						parentTreeNode = parentTreeNode.Nodes[0];

@@ -1122,7 +1122,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
                 TreeNodeCollection objNode = this.treeViewAttributeComparisons.Nodes;
                 int nodeIndex = objNode.IndexOfKey(an.Name);
-                while (nodeIndex >= 0)
+                while (nodeIndex >= 0 && an.Nodes.Count > 0)
                 {
                     objNode = objNode[nodeIndex].Nodes;
                     an = an.Nodes[0];

@@ -1,0 +1,134 @@
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Intermec.Application.SmartSystems.AssetViewer;
+using Xunit;
+
+namespace AssetViewer.Tests
+{
+    public class MainWindowTests : ViewerTest
+    {
+        [Fact]
+        public void StartListsDevicesUnderCategoriesWithIcons()
+        {
+            Assert.Equal(new[] { "Access Points", "Handheld Computers", "Other Devices", "Printers" },
+                Devices.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            TreeNode printers = Devices.Nodes[3];
+            Assert.Contains("CK3-Receiving", Devices.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal("PB50-0007 5,PB50-Office 5,PM4i-Dock 6", string.Join(",", printers.Nodes.Cast<TreeNode>().Select(n => n.Text + " " + n.ImageIndex).OrderBy(t => t)));
+            Assert.Equal(1, Devices.Nodes[2].Nodes[0].ImageIndex);
+            Assert.Equal(9, Devices.ImageList.Images.Count);
+        }
+
+        [Fact]
+        public void SelectingADeviceShowsItsAttributesUnderTheirObjects()
+        {
+            Select(Devices, "CK3-Inventory");
+            Assert.Matches(@"^\d+ of 12 Devices\.$", Ui.Get<ToolStripStatusLabel>(Main, "toolStripStatusLabelRecords").Text);
+            string tree = Ui.Tree(Attributes);
+            Assert.Contains("Hardware\n  Battery\n    Level:  15\n    Status:  Low", tree);
+            Assert.Contains("Software\n  Operating System\n    Name:  Windows CE\n    Version:  6.0", tree);
+
+            Select(Devices, "CK3-Shipping");
+            Assert.Contains("Status:  Good", Ui.Tree(Attributes));
+            Assert.Contains("SSID:  INTERMEC", Ui.Tree(Attributes));
+        }
+
+        [Fact]
+        public void RefreshReloadsTheList()
+        {
+            Global.DBReader.Query("update Devices set DeviceName = @name where UniqueIdentifier = @id");
+            Global.DBReader.AddParameter("@name", "CK3-Renamed");
+            Global.DBReader.AddParameter("@id", "CK3X-0001");
+            Assert.True(Global.DBReader.Execute());
+
+            Ui.Click(Main, "refreshToolStripMenuItem");
+
+            Assert.Contains("CK3-Renamed", Devices.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
+        }
+
+        [Fact]
+        public void AssetHistoryListsMessagesOldestFirstAndOpensOneAsATree()
+        {
+            Select(Devices, "CK3-Shipping");
+            string stamps = null, detail = null;
+            Ui.When<frmAssetHistory>(history =>
+            {
+                DataGridView grid = Ui.Get<DataGridView>(history, "dataGridViewHistoryDetails");
+                stamps = string.Join(",", grid.Rows.Cast<DataGridViewRow>().Select(r => ((System.DateTime)r.Cells["ServerTimeStamp"].Value).ToString("yyyy-MM")));
+                Ui.When<frmAssetHistoryDetail>(d => { detail = Ui.Tree(Ui.Get<TreeView>(d, "treeViewHistoryDetails")); d.Close(); });
+                typeof(frmAssetHistory).GetMethod("dataGridViewHistoryDetails_CellMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(history, new object[] { grid, new DataGridViewCellMouseEventArgs(3, 0, 0, 0, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0)) });
+                Ui.Click(history, "buttonOK");
+            });
+            Ui.Click(Main, "assetHistoryToolStripMenuItem");
+
+            Assert.Equal("2025-01,2025-06,2026-03", stamps);
+            Assert.StartsWith("Subsystem Name SS_ASSET\n  Group Name Battery\n    Field Name Level", detail);
+        }
+
+        [Fact]
+        public void AssetHistoryOnACategoryShowsItsError()
+        {
+            Devices.SelectedNode = Devices.Nodes[0];
+            string message = null;
+            Ui.WhenMessage((box, text) => { message = text; box.Close(); });
+            Ui.Click(Main, "assetHistoryToolStripMenuItem");
+            Assert.Contains("You must first select the device", message);
+        }
+
+        [Fact]
+        public void AttachedDevicesReportsListTheAttachedDevicesAndTheirAttributes()
+        {
+            string attached = null, attributes = null;
+            Ui.When<frmComparisonReport>(report =>
+            {
+                TreeView devices = Ui.Get<TreeView>(report, "treeViewDevices");
+                attached = Ui.Tree(devices);
+                Select(devices, "PM4i-0008");
+                attributes = Ui.Tree(Ui.Get<TreeView>(report, "treeViewAttributes"));
+                report.Close();
+            });
+            Select(Devices, "CK3-Shipping");
+            Ui.Click(Main, "attachedDevicesToolStripMenuItem");
+            Assert.Equal("Access Points\n  WA21-0010\nPrinters\n  PM4i-0008", attached);
+            Assert.Contains("Name:  Fingerprint", attributes);
+
+            Ui.When<frmComparisonReport>(report => { attached = Ui.Tree(Ui.Get<TreeView>(report, "treeViewDevices")); report.Close(); });
+            Select(Devices, "PM4i-Dock");
+            Ui.Click(Main, "deviceAttachedToToolStripMenuItem");
+            Assert.Equal("Handheld Computers\n  CK3X-0001\n  CN50A-0004", attached);
+        }
+
+        [Fact]
+        public void LiteralsReplaceTheTexts()
+        {
+            File.WriteAllText("literals.xml", "<Literals>\n<frmMain>\n<Title>Geräte</Title>\n<Menu_File>Datei</Menu_File>\n</frmMain>\n<frmAssetHistory>\n<Title>Verlauf</Title>\n</frmAssetHistory>\n</Literals>");
+            try
+            {
+                frmMain main = new frmMain(string.Empty);
+                main.Show();
+                Assert.Equal("Geräte", main.Text);
+                Assert.Equal("Datei", Ui.Get<ToolStripMenuItem>(main, "fileToolStripMenuItem").Text);
+                string title = null;
+                Ui.When<frmAssetHistory>(h => { title = h.Text; h.Close(); });
+                Select(Ui.Get<TreeView>(main, "treeViewDevices"), "CK3-Shipping");
+                Ui.Click(main, "assetHistoryToolStripMenuItem");
+                Assert.Equal("Verlauf", title);
+                main.Close();
+            }
+            finally
+            {
+                File.Delete("literals.xml");
+            }
+        }
+
+        [Fact]
+        public void ExitClosesTheProgram()
+        {
+            Ui.Click(Main, "exitToolStripMenuItem");
+            Assert.True(Main.IsDisposed);
+        }
+    }
+}
