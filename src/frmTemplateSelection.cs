@@ -268,18 +268,8 @@ namespace Intermec.Application.SmartSystems.AssetViewer
                 return;
             }
 
-            int deviceId = selectedDeviceId();
-            new frmTemplateEntry(literals, deviceId).ShowDialog();
-
+            new frmTemplateEntry(literals, selectedDeviceId()).ShowDialog();
             readSearches();
-            for (int i = 0; i < searches.Rows.Count; i++)
-            {
-                if (Convert.ToInt32(searches.Rows[i]["DeviceID"]) == deviceId)
-                {
-                    listBoxSearches.SelectedIndex = i;
-                    break;
-                }
-            }
         }
 
         private void buttonRun_Click(object sender, EventArgs e)
