@@ -438,8 +438,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
                         if (CompareAttribute(d["AttributeValue"].ToString(),rr["AttributeValue"].ToString()))
                         {
                             // A device is added once for each criterion it passes, so the list can
-                            // hold duplicates. The removal loop below deletes only one occurrence
-                            // per failure entry, so one matching copy can survive.
+                            // hold duplicates; the removal loop below deletes every one of them.
                             this.matchedDeviceIds.Add(d["DeviceId"].ToString());
                         }
                         else
@@ -452,9 +451,10 @@ namespace Intermec.Application.SmartSystems.AssetViewer
                 foreach (string deviceId in unmatchedDeviceIds)
                 {
                     int index = matchedDeviceIds.IndexOf(deviceId);
-                    if (index >= 0)
+                    while (index >= 0)
                     {
                         matchedDeviceIds.RemoveAt(index);
+                        index = matchedDeviceIds.IndexOf(deviceId);
                     }
                 }
             }
