@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Windows.Forms;
+using System.Xml;
 
 
 namespace Intermec.Application.SmartSystems.AssetViewer
@@ -27,6 +30,38 @@ namespace Intermec.Application.SmartSystems.AssetViewer
         {
             get { return dbDeviceTable; }
             set { dbDeviceTable = value; }
+        }
+
+        /// <summary>
+        /// Hands each element inside the first section of that name in the literals to
+        /// processNode, as each form reads its own texts; other sections are not read.
+        /// </summary>
+        public static void LoadLiterals(string literals, string section, Action<XmlTextReader> processNode)
+        {
+            XmlTextReader xmlReader = new XmlTextReader(new StringReader(literals));
+            xmlReader.XmlResolver = null;
+
+            while (xmlReader.Read())
+            {
+                if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == section)
+                {
+                    while (xmlReader.Read())
+                    {
+                        switch (xmlReader.NodeType)
+                        {
+                            case XmlNodeType.Element:
+                                processNode(xmlReader);
+                                break;
+                            case XmlNodeType.EndElement:
+                                if (xmlReader.Name == section)
+                                {
+                                    return;
+                                }
+                                break;
+                        }
+                    }
+                }
+            }
         }
 
         static ImageList imageList;

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
@@ -36,7 +35,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
             if (literals != null)
             {
-                loadLiterals(literals);
+                Global.LoadLiterals(literals, "frmAbout", processNode);
             }
         }
 
@@ -106,35 +105,6 @@ namespace Intermec.Application.SmartSystems.AssetViewer
         }
 
         #endregion
-
-        private void loadLiterals(string literals)
-        {
-            StringReader stringReader = new StringReader(literals);
-            XmlTextReader xmlReader = new XmlTextReader(stringReader);
-            xmlReader.XmlResolver = null;
-
-            while (xmlReader.Read())
-            {
-                if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "frmAbout")
-                {
-                    while (xmlReader.Read())
-                    {
-                        switch (xmlReader.NodeType)
-                        {
-                            case XmlNodeType.Element:
-                                processNode(xmlReader);
-                                break;
-                            case XmlNodeType.EndElement:
-                                if (xmlReader.Name == "frmAbout")
-                                {
-                                    return;
-                                }
-                                break;
-                        }
-                    }
-                }
-            }
-        }
 
         private void processNode(XmlTextReader xmlReader)
         {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -34,7 +33,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
             if (literals != null)
             {
-                loadLiterals(literals);
+                Global.LoadLiterals(literals, "frmDelete", processNode);
             }
         }
 
@@ -118,35 +117,6 @@ namespace Intermec.Application.SmartSystems.AssetViewer
         }
 
         #endregion
-
-        private void loadLiterals(string literals)
-        {
-            StringReader stringReader = new StringReader(literals);
-            XmlTextReader xmlReader = new XmlTextReader(stringReader);
-            xmlReader.XmlResolver = null;
-
-            while (xmlReader.Read())
-            {
-                if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "frmDelete")
-                {
-                    while (xmlReader.Read())
-                    {
-                        switch (xmlReader.NodeType)
-                        {
-                            case XmlNodeType.Element:
-                                processNode(xmlReader);
-                                break;
-                            case XmlNodeType.EndElement:
-                                if (xmlReader.Name == "frmDelete")
-                                {
-                                    return;
-                                }
-                                break;
-                        }
-                    }
-                }
-            }
-        }
 
         private void processNode(XmlTextReader xmlReader)
         {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -42,7 +41,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             this.literals = literals;
             if (literals != null)
             {
-                loadLiterals(literals);
+                Global.LoadLiterals(literals, "frmTemplateSelection", processNode);
             }
 
             readSearches();
@@ -152,35 +151,6 @@ namespace Intermec.Application.SmartSystems.AssetViewer
         }
 
         #endregion
-
-        private void loadLiterals(string literals)
-        {
-            StringReader stringReader = new StringReader(literals);
-            XmlTextReader xmlReader = new XmlTextReader(stringReader);
-            xmlReader.XmlResolver = null;
-
-            while (xmlReader.Read())
-            {
-                if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "frmTemplateSelection")
-                {
-                    while (xmlReader.Read())
-                    {
-                        switch (xmlReader.NodeType)
-                        {
-                            case XmlNodeType.Element:
-                                processNode(xmlReader);
-                                break;
-                            case XmlNodeType.EndElement:
-                                if (xmlReader.Name == "frmTemplateSelection")
-                                {
-                                    return;
-                                }
-                                break;
-                        }
-                    }
-                }
-            }
-        }
 
         private void processNode(XmlTextReader xmlReader)
         {
