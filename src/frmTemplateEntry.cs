@@ -883,7 +883,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             if (this.treeViewAttributeComparisons.SelectedNode != null)
             {
                 TreeNode parent = this.treeViewAttributeComparisons.SelectedNode.Parent;
-                this.treeViewAttributeComparisons.Nodes.Remove(this.treeViewAttributeComparisons.SelectedNode);
+                this.treeViewAttributeComparisons.SelectedNode.Remove();
 
                 while (parent != null)
                 {
@@ -891,7 +891,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
                     {
                         TreeNode tn = parent;
                         parent = tn.Parent;
-                        this.treeViewAttributeComparisons.Nodes.Remove(tn);
+                        tn.Remove();
                     }
                     else
                     {
@@ -1097,7 +1097,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
                 TreeNode parent = this.treeViewAttributeComparisons.SelectedNode.Parent;
                 int imgId = this.treeViewAttributeComparisons.SelectedNode.ImageIndex;
-                this.treeViewAttributeComparisons.Nodes.Remove(this.treeViewAttributeComparisons.SelectedNode);
+                this.treeViewAttributeComparisons.SelectedNode.Remove();
 
                 TreeNode an = new TreeNode();
                 an.Text = 

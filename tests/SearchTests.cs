@@ -89,7 +89,14 @@ namespace AssetViewer.Tests
                 ListBox list = Ui.Get<ListBox>(selection, "listBoxSearches");
                 Ui.When<frmTemplateEntry>(entry =>
                 {
-                    criteria = Ui.Tree(Ui.Get<TreeView>(entry, "treeViewAttributeComparisons"));
+                    TreeView chosen = Ui.Get<TreeView>(entry, "treeViewAttributeComparisons");
+                    criteria = Ui.Tree(chosen);
+                    chosen.SelectedNode = chosen.Nodes[0].Nodes[0].Nodes[1];
+                    Ui.When<frmTemplateAttributeEntry>(a => { Ui.Get<TextBox>(a, "textBoxAttributeValue").Text = "5.0"; Ui.Click(a, "buttonAdd"); });
+                    Ui.Click(entry, "editToolStripMenuItem");
+                    chosen.SelectedNode = chosen.Nodes[0].Nodes[0].Nodes[0];
+                    Ui.Click(entry, "buttonRemove");
+                    criteria += "\n" + Ui.Tree(chosen);
                     Ui.When<frmTemplateSaveAs>(saveAs =>
                     {
                         Ui.Get<TextBox>(saveAs, "textBoxSearchName").Text = "CE6 copy";
@@ -105,8 +112,8 @@ namespace AssetViewer.Tests
             Ui.Click(Main, "searchToolStripMenuItem");
 
             Assert.Equal("CE6,CE6 copy", listed);
-            Assert.Equal("Software\n  Operating System\n    'Name' = Windows CE\n    'Version' = 6.0", criteria);
-            Assert.Equal(2, Count("select count(*) from AttributeValues where AttributeValue = '= 6.0'"));
+            Assert.Equal("Software\n  Operating System\n    'Name' = Windows CE\n    'Version' = 6.0\nSoftware\n  Operating System\n    'Version' = 5.0", criteria);
+            Assert.Equal(1, Count("select count(*) from AttributeValues where AttributeValue = '= 5.0'"));
         }
 
         [Fact]
