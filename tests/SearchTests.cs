@@ -124,7 +124,7 @@ namespace AssetViewer.Tests
             {
                 Ui.When<frmTemplateEntry>(entry =>
                 {
-                    foreach (string name in new[] { "", "1st", "Low.Battery" })
+                    foreach (string name in new[] { "", "1st", "CK3X-0001" })
                     {
                         Ui.WhenMessage((box, text) => { messages += text.Split('\n')[0] + "|"; box.Close(); });
                         Fill(entry, name);
@@ -139,7 +139,8 @@ namespace AssetViewer.Tests
             Ui.Click(Main, "searchToolStripMenuItem");
 
             Assert.Contains("The search name field must be filled in", messages);
-            Assert.Equal(2, messages.Split('|').Count(m => m.Contains("invalid characters")));
+            Assert.Contains("The search name field contains invalid characters", messages);
+            Assert.Contains("The search name entered already exists", messages);
             Assert.Contains("You must first select a search", messages);
         }
 
