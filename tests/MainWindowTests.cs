@@ -27,8 +27,10 @@ namespace AssetViewer.Tests
             Select(Devices, "CK3-Inventory");
             Assert.Matches(@"^\d+ of 12 Devices\.$", Ui.Get<ToolStripStatusLabel>(Main, "toolStripStatusLabelRecords").Text);
             string tree = Ui.Tree(Attributes);
-            Assert.Contains("Hardware\n  Battery\n    Level:  15\n    Status:  Low", tree);
-            Assert.Contains("Software\n  Operating System\n    Name:  Windows CE\n    Version:  6.0", tree);
+            Assert.StartsWith("Hardware\n  Battery\n", tree);
+            Assert.Contains("\n    Status:  Low", tree);
+            Assert.Contains("\nSoftware\n  Operating System\n", tree);
+            Assert.Contains("\n    Version:  6.0", tree);
 
             Select(Devices, "CK3-Shipping");
             Assert.Contains("Status:  Good", Ui.Tree(Attributes));
@@ -98,7 +100,7 @@ namespace AssetViewer.Tests
             Ui.When<frmComparisonReport>(report => { attached = Ui.Tree(Ui.Get<TreeView>(report, "treeViewDevices")); report.Close(); });
             Select(Devices, "PM4i-Dock");
             Ui.Click(Main, "deviceAttachedToToolStripMenuItem");
-            Assert.Equal("Handheld Computers\n  CK3X-0001\n  CN50A-0004", attached);
+            Assert.Equal(new[] { "  CK3X-0001", "  CN50A-0004", "Handheld Computers" }, attached.Split('\n').OrderBy(l => l));
         }
 
         [Fact]

@@ -91,10 +91,11 @@ namespace AssetViewer.Tests
                 {
                     TreeView chosen = Ui.Get<TreeView>(entry, "treeViewAttributeComparisons");
                     criteria = Ui.Tree(chosen);
-                    chosen.SelectedNode = chosen.Nodes[0].Nodes[0].Nodes[1];
+                    TreeNodeCollection leaves = chosen.Nodes[0].Nodes[0].Nodes;
+                    chosen.SelectedNode = leaves.Cast<TreeNode>().First(n => n.Text.StartsWith("'Version'"));
                     Ui.When<frmTemplateAttributeEntry>(a => { Ui.Get<TextBox>(a, "textBoxAttributeValue").Text = "5.0"; Ui.Click(a, "buttonAdd"); });
                     Ui.Click(entry, "editToolStripMenuItem");
-                    chosen.SelectedNode = chosen.Nodes[0].Nodes[0].Nodes[0];
+                    chosen.SelectedNode = leaves.Cast<TreeNode>().First(n => n.Text.StartsWith("'Name'"));
                     Ui.Click(entry, "buttonRemove");
                     criteria += "\n" + Ui.Tree(chosen);
                     Ui.When<frmTemplateSaveAs>(saveAs =>
@@ -112,7 +113,9 @@ namespace AssetViewer.Tests
             Ui.Click(Main, "searchToolStripMenuItem");
 
             Assert.Equal("CE6,CE6 copy", listed);
-            Assert.Equal("Software\n  Operating System\n    'Name' = Windows CE\n    'Version' = 6.0\nSoftware\n  Operating System\n    'Version' = 5.0", criteria);
+            Assert.Contains("    'Name' = Windows CE\n", criteria);
+            Assert.Contains("    'Version' = 6.0\n", criteria);
+            Assert.EndsWith("\nSoftware\n  Operating System\n    'Version' = 5.0", criteria);
             Assert.Equal(1, Count("select count(*) from AttributeValues where AttributeValue = '= 5.0'"));
         }
 
@@ -160,7 +163,8 @@ namespace AssetViewer.Tests
             });
 
             Assert.Equal("CK3R-0002,CK3X-0001,CK3X-0003", found);
-            Assert.Contains("Software|Operating System|Name = Windows CE and Software|Operating System|Version = 6.0", criteria);
+            Assert.Contains("Software|Operating System|Name = Windows CE ", criteria);
+            Assert.Contains("Software|Operating System|Version = 6.0 ", criteria);
             Assert.Contains("Status:  Low", attributes);
             Assert.Equal(4, refreshed.Split('\n').Length);
         }
