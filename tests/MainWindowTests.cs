@@ -54,10 +54,11 @@ namespace AssetViewer.Tests
         public void AssetHistoryListsMessagesOldestFirstAndOpensOneAsATree()
         {
             Select(Devices, "CK3-Shipping");
-            string stamps = null, detail = null;
+            string stamps = null, detail = null, columns = null;
             Ui.When<frmAssetHistory>(history =>
             {
                 DataGridView grid = Ui.Get<DataGridView>(history, "dataGridViewHistoryDetails");
+                columns = string.Join(",", grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText));
                 stamps = string.Join(",", grid.Rows.Cast<DataGridViewRow>().Select(r => ((System.DateTime)r.Cells["ServerTimeStamp"].Value).ToString("yyyy-MM")));
                 Ui.When<frmAssetHistoryDetail>(d => { detail = Ui.Tree(Ui.Get<TreeView>(d, "treeViewHistoryDetails")); d.Close(); });
                 typeof(frmAssetHistory).GetMethod("dataGridViewHistoryDetails_CellMouseDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
@@ -66,6 +67,7 @@ namespace AssetViewer.Tests
             });
             Ui.Click(Main, "assetHistoryToolStripMenuItem");
 
+            Assert.Equal("Server Time Stamp,Asset Message", columns);
             Assert.Equal("2025-01,2025-06,2026-03", stamps);
             Assert.StartsWith("Subsystem Name SS_ASSET\n  Group Name Battery\n    Field Name Level", detail);
         }
