@@ -48,6 +48,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             this.dataGridViewHistoryDetails.Size = new System.Drawing.Size(743, 436);
             this.dataGridViewHistoryDetails.TabIndex = 0;
             this.dataGridViewHistoryDetails.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridViewHistoryDetails_CellMouseDoubleClick);
+            this.dataGridViewHistoryDetails.DataBindingComplete += new System.Windows.Forms.DataGridViewBindingCompleteEventHandler(this.dataGridViewHistoryDetails_DataBindingComplete);
             // 
             // buttonOK
             // 
@@ -143,7 +144,12 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             Global.DBReader.ReadTable(assetdata);
 
 			dataGridViewHistoryDetails.DataSource = assetdata;
+		}
 
+        // The grid can build its columns again when the form is shown, so their settings are
+        // made each time a binding completes.
+        private void dataGridViewHistoryDetails_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+        {
             // These column lookups depend on the names in the select list above; renaming a
             // selected column throws here.
             dataGridViewHistoryDetails.Columns["HistoryID"].HeaderText = "History ID";
