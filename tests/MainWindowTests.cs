@@ -22,6 +22,30 @@ namespace AssetViewer.Tests
         }
 
         [Fact]
+        public void CategoriesComeFromTheClosestSsInfoEntry()
+        {
+            string info = Path.Combine("..", "..", "Icons", "ss_info.xml");
+            string original = File.ReadAllText(info);
+            string wildcard = "<component type=\"*\" family=\"*\" model=\"*\" guicategory=\"Other Devices\" iconoff=\"other.ico\" />";
+            try
+            {
+                // The full wildcard read after the printers' type and family entries.
+                File.WriteAllText(info, original.Replace(wildcard, "").Replace("</ss_info>", wildcard + "</ss_info>"));
+                Ui.Click(Main, "refreshToolStripMenuItem");
+                Assert.Equal(3, Devices.Nodes.Cast<TreeNode>().Single(n => n.Text == "Printers").Nodes.Count);
+
+                // No entry for the scanner: it is listed under a nameless category.
+                File.WriteAllText(info, original.Replace(wildcard, ""));
+                Ui.Click(Main, "refreshToolStripMenuItem");
+                Assert.Equal("\n  SR61-Dock\nAccess Points", string.Join("\n", Ui.Tree(Devices).Split('\n').Take(3)));
+            }
+            finally
+            {
+                File.WriteAllText(info, original);
+            }
+        }
+
+        [Fact]
         public void SelectingADeviceShowsItsAttributesUnderTheirObjects()
         {
             Select(Devices, "CK3-Inventory");
@@ -80,6 +104,15 @@ namespace AssetViewer.Tests
             Ui.WhenMessage((box, text) => { message = text; box.Close(); });
             Ui.Click(Main, "assetHistoryToolStripMenuItem");
             Assert.Contains("You must first select the device", message);
+
+            // Nothing selected, as after a right-click on empty space: the reports open nothing.
+            Devices.SelectedNode = null;
+            message = null;
+            Ui.WhenMessage((box, text) => { message = text; box.Close(); });
+            Ui.Click(Main, "assetHistoryToolStripMenuItem");
+            Assert.Contains("You must first select the device", message);
+            Ui.Click(Main, "attachedDevicesToolStripMenuItem");
+            Ui.Click(Main, "deviceAttachedToToolStripMenuItem");
         }
 
         [Fact]
@@ -108,7 +141,9 @@ namespace AssetViewer.Tests
         [Fact]
         public void LiteralsReplaceTheTexts()
         {
-            File.WriteAllText("literals.xml", "<Literals>\n<frmMain>\n<Title>Geräte</Title>\n<Menu_File>Datei</Menu_File>\n</frmMain>\n<frmAssetHistory>\n<Title>Verlauf</Title>\n</frmAssetHistory>\n</Literals>");
+            // Some texts follow each other with no whitespace between them.
+            File.WriteAllText("literals.xml", "<Literals>\n<frmMain>\n<Title>Geräte</Title><Menu_File>Datei</Menu_File>\n</frmMain>\n<frmAssetHistory>\n<Title>Verlauf</Title><ButtonText_OK>Gut</ButtonText_OK>\n</frmAssetHistory>\n"
+                + "<frmPreference><Title>Einstellungen</Title><ButtonText_OK>Gut</ButtonText_OK></frmPreference><frmTemplateAttributeEntry><Title>Kriterium</Title><Button_Add>Neu</Button_Add></frmTemplateAttributeEntry></Literals>");
             try
             {
                 frmMain main = new frmMain(string.Empty);
@@ -116,10 +151,34 @@ namespace AssetViewer.Tests
                 Assert.Equal("Geräte", main.Text);
                 Assert.Equal("Datei", Ui.Get<ToolStripMenuItem>(main, "fileToolStripMenuItem").Text);
                 string title = null;
-                Ui.When<frmAssetHistory>(h => { title = h.Text; h.Close(); });
+                Ui.When<frmAssetHistory>(h => { title = h.Text + "|" + Ui.Get<Button>(h, "buttonOK").Text; h.Close(); });
                 Select(Ui.Get<TreeView>(main, "treeViewDevices"), "CK3-Shipping");
                 Ui.Click(main, "assetHistoryToolStripMenuItem");
-                Assert.Equal("Verlauf", title);
+                Assert.Equal("Verlauf|Gut", title);
+
+                Ui.When<frmPreference>(p => { title = p.Text + "|" + Ui.Get<Button>(p, "btnOK").Text; p.Close(); });
+                Ui.Click(main, "preferencesToolStripMenuItem");
+                Assert.Equal("Einstellungen|Gut", title);
+
+                Ui.When<frmTemplateSelection>(selection =>
+                {
+                    Ui.When<frmTemplateEntry>(entry =>
+                    {
+                        TreeNode leaf = Ui.Get<TreeView>(entry, "treeViewAttributes").Nodes[0];
+                        while (leaf.Nodes.Count > 0)
+                        {
+                            leaf = leaf.Nodes[0];
+                        }
+                        leaf.TreeView.SelectedNode = leaf;
+                        Ui.When<frmTemplateAttributeEntry>(a => { title = a.Text + "|" + Ui.Get<Button>(a, "buttonAdd").Text; a.Close(); });
+                        Ui.Click(entry, "buttonAdd");
+                        entry.Close();
+                    });
+                    Ui.Click(selection, "buttonNew");
+                    selection.Close();
+                });
+                Ui.Click(main, "searchToolStripMenuItem");
+                Assert.Equal("Kriterium|Neu", title);
                 main.Close();
             }
             finally

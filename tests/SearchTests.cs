@@ -120,6 +120,59 @@ namespace AssetViewer.Tests
         }
 
         [Fact]
+        public void ASymbolInAWordComparisonsValueIsKeptAsValue()
+        {
+            SaveSearch("Scheme", "Operating System/Name", 10, "a=b");
+            Assert.Equal(1, Count("select count(*) from AttributeValues where AttributeValue = 'contains a=b'"));
+
+            string value = null;
+            Ui.When<frmTemplateSelection>(selection =>
+            {
+                Ui.When<frmTemplateEntry>(entry =>
+                {
+                    TreeView chosen = Ui.Get<TreeView>(entry, "treeViewAttributeComparisons");
+                    chosen.SelectedNode = chosen.Nodes[0].Nodes[0].Nodes[0];
+                    Ui.When<frmTemplateAttributeEntry>(a => { value = Ui.Get<ComboBox>(a, "comboBoxComparison").SelectedIndex + " " + Ui.Get<TextBox>(a, "textBoxAttributeValue").Text; a.Close(); });
+                    Ui.Click(entry, "editToolStripMenuItem");
+                    entry.Close();
+                });
+                Ui.Get<ListBox>(selection, "listBoxSearches").SelectedIndex = 0;
+                Ui.Click(selection, "buttonEdit");
+                selection.Close();
+            });
+            Ui.Click(Main, "searchToolStripMenuItem");
+            Assert.Equal("10 a=b", value);
+        }
+
+        [Fact]
+        public void SaveAsTheNameOfAnotherSearchIsRefused()
+        {
+            SaveSearch("CE6", "Operating System/Name", 0, "Windows CE");
+            SaveSearch("Low", "Battery/Status", 0, "Low");
+            string message = null;
+            Ui.When<frmTemplateSelection>(selection =>
+            {
+                Ui.When<frmTemplateEntry>(entry =>
+                {
+                    Ui.When<frmTemplateSaveAs>(saveAs =>
+                    {
+                        Ui.Get<TextBox>(saveAs, "textBoxSearchName").Text = "Low";
+                        Ui.WhenMessage((box, text) => { message = text; box.Close(); });
+                        Ui.Click(saveAs, "buttonOK");
+                    });
+                    Ui.Click(entry, "buttonSaveAs");
+                    entry.Close();
+                });
+                ListBox list = Ui.Get<ListBox>(selection, "listBoxSearches");
+                list.SelectedIndex = list.Items.IndexOf("CE6");
+                Ui.Click(selection, "buttonEdit");
+                selection.Close();
+            });
+            Ui.Click(Main, "searchToolStripMenuItem");
+            Assert.Contains("The search name entered already exists", message);
+        }
+
+        [Fact]
         public void SearchNamesAndValuesAreChecked()
         {
             string messages = string.Empty;
