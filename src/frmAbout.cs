@@ -111,10 +111,10 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             switch (xmlReader.Name.ToString())
             {
                 case "Title":
-                    this.Text = xmlReader.ReadElementString();
+                    this.Text = xmlReader.ReadString();
                     break;
                 case "ButtonText_OK":
-                    buttonOK.Text = xmlReader.ReadElementString();
+                    buttonOK.Text = xmlReader.ReadString();
                     break;
             }
         }

@@ -123,16 +123,16 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             switch (xmlReader.Name.ToString())
             {
                 case "Title":
-                    this.Text = xmlReader.ReadElementString();
+                    this.Text = xmlReader.ReadString();
                     break;
                 case "LabelText_Before":
-                    labelBefore.Text = xmlReader.ReadElementString();
+                    labelBefore.Text = xmlReader.ReadString();
                     break;
                 case "ButtonText_OK":
-                    buttonOK.Text = xmlReader.ReadElementString();
+                    buttonOK.Text = xmlReader.ReadString();
                     break;
                 case "ButtonText_Cancel":
-                    buttonCancel.Text = xmlReader.ReadElementString();
+                    buttonCancel.Text = xmlReader.ReadString();
                     break;
             }
         }

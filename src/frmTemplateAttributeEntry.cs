@@ -127,68 +127,68 @@ namespace Intermec.Application.SmartSystems.AssetViewer
         }
 
         /// <summary>
-        /// Unknown element names are skipped. ReadElementString throws if the element has child
-        /// elements.
+        /// Unknown element names are skipped. ReadString stops at the first child element, so an
+        /// element with child elements gives only the text before it.
         /// </summary>
         private void processNode(XmlTextReader xmlReader)
         {
             switch (xmlReader.Name.ToString())
             {
                 case "Button_Add":
-                    buttonAdd.Text = xmlReader.ReadElementString();
+                    buttonAdd.Text = xmlReader.ReadString();
                     break;
                 case "Button_Cancel":
-                    buttonCancel.Text = xmlReader.ReadElementString();
+                    buttonCancel.Text = xmlReader.ReadString();
                     break;
                 case "LabelText_Attribute":
-                    labelAttribute.Text = xmlReader.ReadElementString();
+                    labelAttribute.Text = xmlReader.ReadString();
                     break;
                 case "LabelText_Value":
-                    labelValue.Text = xmlReader.ReadElementString();
+                    labelValue.Text = xmlReader.ReadString();
                     break;
                 case "Title":
-                    this.Text = xmlReader.ReadElementString();
+                    this.Text = xmlReader.ReadString();
                     break;
                 case "EntryError":
-                    entryError = xmlReader.ReadElementString();
+                    entryError = xmlReader.ReadString();
                     break;
                 case "ComparisonEquals":
-                    comparisonEquals = xmlReader.ReadElementString();
+                    comparisonEquals = xmlReader.ReadString();
                     break;
                 case "ComparisonNotEqual":
-                    comparisonNotEqual = xmlReader.ReadElementString();
+                    comparisonNotEqual = xmlReader.ReadString();
                     break;
                 case "ComparisonGreaterThan":
-                    comparisonGreaterThan = xmlReader.ReadElementString();
+                    comparisonGreaterThan = xmlReader.ReadString();
                     break;
                 case "ComparisonGreaterThanEqual":
-                    comparisonGreaterThanEqual = xmlReader.ReadElementString();
+                    comparisonGreaterThanEqual = xmlReader.ReadString();
                     break;
                 case "ComparisonLessThan":
-                    comparisonLessThan = xmlReader.ReadElementString();
+                    comparisonLessThan = xmlReader.ReadString();
                     break;
                 // The key is spelled "Then" here, so translation files must use that spelling for
                 // this entry to take effect.
                 case "ComparisonLessThenEqual":
-                    comparisonLessThanEqual = xmlReader.ReadElementString();
+                    comparisonLessThanEqual = xmlReader.ReadString();
                     break;
                 case "ComparisonBegins":
-                    comparisonBegins = xmlReader.ReadElementString();
+                    comparisonBegins = xmlReader.ReadString();
                     break;
                 case "ComparisonNotBegins":
-                    comparisonNotBegins = xmlReader.ReadElementString();
+                    comparisonNotBegins = xmlReader.ReadString();
                     break;
                 case "ComparisonEnds":
-                    comparisonEnds = xmlReader.ReadElementString();
+                    comparisonEnds = xmlReader.ReadString();
                     break;
                 case "ComparisonNotEnds":
-                    comparisonNotEnds = xmlReader.ReadElementString();
+                    comparisonNotEnds = xmlReader.ReadString();
                     break;
                 case "ComparisonContains":
-                    comparisonContains = xmlReader.ReadElementString();
+                    comparisonContains = xmlReader.ReadString();
                     break;
                 case "ComparisonNotContains":
-                    comparisonNotContains = xmlReader.ReadElementString();
+                    comparisonNotContains = xmlReader.ReadString();
                     break;
             }
         }

@@ -157,28 +157,28 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             switch (xmlReader.Name.ToString())
             {
                 case "Title":
-                    this.Text = xmlReader.ReadElementString();
+                    this.Text = xmlReader.ReadString();
                     break;
                 case "LabelText_Searches":
-                    labelSearches.Text = xmlReader.ReadElementString();
+                    labelSearches.Text = xmlReader.ReadString();
                     break;
                 case "Button_New":
-                    buttonNew.Text = xmlReader.ReadElementString();
+                    buttonNew.Text = xmlReader.ReadString();
                     break;
                 case "Button_Edit":
-                    buttonEdit.Text = xmlReader.ReadElementString();
+                    buttonEdit.Text = xmlReader.ReadString();
                     break;
                 case "Button_Run":
-                    buttonRun.Text = xmlReader.ReadElementString();
+                    buttonRun.Text = xmlReader.ReadString();
                     break;
                 case "Button_Close":
-                    buttonClose.Text = xmlReader.ReadElementString();
+                    buttonClose.Text = xmlReader.ReadString();
                     break;
                 case "ErrorTitle":
-                    errorTitle = xmlReader.ReadElementString();
+                    errorTitle = xmlReader.ReadString();
                     break;
                 case "SelectionError":
-                    selectionError = xmlReader.ReadElementString();
+                    selectionError = xmlReader.ReadString();
                     break;
             }
         }
