@@ -94,8 +94,8 @@ namespace Intermec.Application.SmartSystems.AssetViewer
         }
 
         /// <summary>
-        /// ReadElementString moves the reader past the end tag, so the Read that follows lands on
-        /// the next sibling. An unknown element name is skipped over one node at a time, and its
+        /// ReadString stops on the element's end tag, so the Read that follows lands on the next
+        /// sibling. An unknown element name is skipped over one node at a time, and its
         /// child elements are looked up by name too.
         /// </summary>
         private void processNode(XmlTextReader xmlReader)
@@ -103,43 +103,43 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             switch (xmlReader.Name.ToString())
             {
                 case "Menu_View":
-                    viewToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    viewToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
 
                 case "MenuItem_Refresh":
-                    refreshToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    refreshToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
 
                 case "LabelText_NoMatchingDevices":
-                    textBoxNoMatchingEntries.Text = xmlReader.ReadElementString();
+                    textBoxNoMatchingEntries.Text = xmlReader.ReadString();
                     break;
 
                 case "Title":
-                    this.Text = xmlReader.ReadElementString();
+                    this.Text = xmlReader.ReadString();
                     break;
 
                 case "RunReportText":
-                    runReport=xmlReader.ReadElementString();
+                    runReport=xmlReader.ReadString();
                     break;
 
                 case "AttachedAssetsFor":
-                    attachedAssetsFor = xmlReader.ReadElementString();
+                    attachedAssetsFor = xmlReader.ReadString();
                     break;
 
                 case "AttachedAssetsTo":
-                    attachedAssetsTo = xmlReader.ReadElementString();
+                    attachedAssetsTo = xmlReader.ReadString();
                     break;
 
                 case "AndText":
-                    andText = xmlReader.ReadElementString();
+                    andText = xmlReader.ReadString();
                     break;
 
                 case "Label_Of":
-                    labelOf = xmlReader.ReadElementString();
+                    labelOf = xmlReader.ReadString();
                     break;
 
                 case "Label_Devices":
-                    labelDevices = xmlReader.ReadElementString();
+                    labelDevices = xmlReader.ReadString();
                     break;
             }
         }
@@ -267,7 +267,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             Cursor.Current = Cursors.WaitCursor;
             treeViewDevices.BeginUpdate();
             treeViewDevices.Nodes.Clear();
-            string lastDeviceType = string.Empty;
+            string lastDeviceType = null;
             int dTypeCount = -1;
             int recordCount = 0;
             TreeNode tn;

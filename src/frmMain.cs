@@ -108,6 +108,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
         {
             StreamReader read = new StreamReader("literals.xml");
             literals = read.ReadToEnd();
+            read.Close();
             StringReader sreader = new StringReader(literals);
             XmlTextReader xmlReader = new XmlTextReader(sreader);
             // Clearing the resolver stops external entities and DTDs from being fetched while
@@ -163,60 +164,60 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             switch (xmlReader.Name.ToString())
             {
                 case "Menu_File":         
-                    // ReadElementString moves past the end tag, so the outer loop never sees that
-                    // element's EndElement.
-                    this.fileToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    // ReadString stops on the element's end tag, so the outer loop's Read moves on
+                    // to the next sibling or to the frmMain end tag.
+                    this.fileToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                 case "Menu_Edit":
-                    this.editToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    this.editToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                 case "Menu_View":
-                    this.viewToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    this.viewToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                 case "Menu_Help":
-                    this.helpToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    this.helpToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                 case "MenuItem_Exit":
-                    this.exitToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    this.exitToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                 case "MenuItem_DeleteAssetHistory":
-                    this.deleteToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    this.deleteToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                 case "MenuItem_Preferences":
-                    this.preferencesToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    this.preferencesToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                 case "MenuItem_Refresh":
-                    this.refreshToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    this.refreshToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                 case "MenuItem_AssetHistory":
-                    this.assetHistoryToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    this.assetHistoryToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                 case "MenuItem_Search":
-                    searchToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    searchToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                  case "MenuItem_Contents":
-                    contentsToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    contentsToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                 case "MenuItem_About":
-                    aboutToolStripMenuItem.Text = xmlReader.ReadElementString();
+                    aboutToolStripMenuItem.Text = xmlReader.ReadString();
                     break;
                 case "Label_Of":
-					labelOf = xmlReader.ReadElementString();
+					labelOf = xmlReader.ReadString();
                     break;
                 case "Label_Devices":
-					labelDevices = xmlReader.ReadElementString();
+					labelDevices = xmlReader.ReadString();
                     break;
                 case "Title":
-                    this.Text = xmlReader.ReadElementString();
+                    this.Text = xmlReader.ReadString();
                     break;
                 case "PrefError":
-					prefError = xmlReader.ReadElementString();
+					prefError = xmlReader.ReadString();
                     break;
                 case "ErrorTitle":
-					errorTitle = xmlReader.ReadElementString();
+					errorTitle = xmlReader.ReadString();
                     break;
 				case "SSInfoError":
-					ssInfoError = xmlReader.ReadElementString();
+					ssInfoError = xmlReader.ReadString();
                     break;
                 default:
 					break;
@@ -252,15 +253,19 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 				if (xmlReader.NodeType == XmlNodeType.Element && xmlReader.Name == "component")
 				{
 					String icon = xmlReader.GetAttribute("iconoff");
-					// An icon is only added when its file exists, so a missing file shifts every
-					// later icon down by one relative to the component positions counted in
-					// GetXMLInfo.
+					// A missing icon file takes the empty icon, so each component keeps the position
+					// counted in GetXMLInfo.
 					if (File.Exists(@"..\..\Icons\" + icon))
 					{
 						Global.DisplayImageList.Images.Add(new Icon(@"..\..\Icons\" + icon));
 					}
+					else
+					{
+						Global.DisplayImageList.Images.Add(Global.DisplayImageList.Images[0]);
+					}
 				}
 			}
+			xmlReader.Close();
 		}
 
 		/// <summary>
@@ -312,12 +317,12 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 						defaultguiDisplay = compGuiDisplay;
 						break;
 					}		
-					if (compType == "*" && compFamily == "*" && compModel == "*")
+					if (compType == "*" && compFamily == "*" && compModel == "*" && anyVendorModelFound == -1)
 					{
 						defaultguiDisplay = compGuiDisplay;
 						defaultFound = imageIndex;
 					}
-					if (compType == type && compFamily == "*" && compModel == "*")
+					if (compType == type && compFamily == "*" && compModel == "*" && anyVendorModelFound == -1)
 					{
 						defaultFound = imageIndex;
 						defaultguiDisplay = compGuiDisplay;
@@ -331,10 +336,11 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 					imageIndex++;
 				}
 			}
+			xmlReader.Close();
 			
 			// Precedence is exact match, then type+family with any model, then type-only or full
 			// wildcard. Between the last two, whichever appears later in the file wins, since both
-			// write defaultFound.
+			// write defaultFound; neither is read once a type+family entry has matched.
 			if (index == -1)
 			{
 				if (anyVendorModelFound != -1)
@@ -411,7 +417,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 				//
 				// Group the devices by their GuiDisplay category
 				//
-				guiDisplay = String.Empty;
+				guiDisplay = null;
 				int guiDisplayIndex = -1;
 				int deviceCounter = 0;
 				TreeNode tn;
@@ -779,7 +785,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 		private void assetHistoryToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
 			// Category nodes have no parent, so only device nodes pass.
-			if (treeViewDevices.SelectedNode.Parent != null) // Click on device
+			if (treeViewDevices.SelectedNode != null && treeViewDevices.SelectedNode.Parent != null) // Click on device
 			{
 				DataView sortedView = new DataView(Global.DbDeviceTable);
 				sortedView.Sort = "GuiDisplay";
@@ -824,7 +830,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 		private void attachedDevicesToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			// this menu item only applies to devices not objects
-			if (treeViewDevices.SelectedNode.Parent != null)
+			if (treeViewDevices.SelectedNode != null && treeViewDevices.SelectedNode.Parent != null)
 			{
 				DataView sortedView = new DataView(Global.DbDeviceTable);
 				sortedView.Sort = "GuiDisplay";
@@ -842,7 +848,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
         private void deviceAttachedToToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (treeViewDevices.SelectedNode.Parent != null)
+            if (treeViewDevices.SelectedNode != null && treeViewDevices.SelectedNode.Parent != null)
             {
                 DataView sortedView = new DataView(Global.DbDeviceTable);
                 sortedView.Sort = "GuiDisplay";
