@@ -338,77 +338,77 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             switch (xmlReader.Name.ToString())
             {
                 case "LabelText_TemplateName":
-                    labelTemplateName.Text = xmlReader.ReadElementString();
+                    labelTemplateName.Text = xmlReader.ReadString();
                     break;
                 case "LabelText_AttributesType":
-                    labelAttributeType.Text = xmlReader.ReadElementString();
+                    labelAttributeType.Text = xmlReader.ReadString();
                     break;
                 case "LabelText_AvailableAttributes":
-                    labelAvailableAttributes.Text = xmlReader.ReadElementString();
+                    labelAvailableAttributes.Text = xmlReader.ReadString();
                     break;
                 case "LabelText_SelectedAttributes":
-                    labelSelectedAttributes.Text = xmlReader.ReadElementString();
+                    labelSelectedAttributes.Text = xmlReader.ReadString();
                     break;
                 case "Button_Add":
-                    buttonAdd.Text = xmlReader.ReadElementString();
+                    buttonAdd.Text = xmlReader.ReadString();
                     break;
                 case "Button_Remove":
-                    buttonRemove.Text = xmlReader.ReadElementString();
+                    buttonRemove.Text = xmlReader.ReadString();
                     break;
                 case "Button_Save":
-                    buttonSave.Text = xmlReader.ReadElementString();
+                    buttonSave.Text = xmlReader.ReadString();
                     break;
                 case "Button_SaveAs":
-                    buttonSaveAs.Text = xmlReader.ReadElementString();
+                    buttonSaveAs.Text = xmlReader.ReadString();
                     break;
                 case "Button_Cancel":
-                    buttonCancel.Text = xmlReader.ReadElementString();
+                    buttonCancel.Text = xmlReader.ReadString();
                     break;
 
                 case "Title":
-					this.Text = xmlReader.ReadElementString();
+					this.Text = xmlReader.ReadString();
                     break;
 
                 case "RunReportText":
-                    runReport = xmlReader.ReadElementString();
+                    runReport = xmlReader.ReadString();
                     break;
                 case "AndText":
-                    andText = xmlReader.ReadElementString();
+                    andText = xmlReader.ReadString();
                     break;
                 case "AllText":
-                    allText = xmlReader.ReadElementString();
+                    allText = xmlReader.ReadString();
                     break;
 
 
                 case "ErrorTitle":
-                    errorTitle = xmlReader.ReadElementString();
+                    errorTitle = xmlReader.ReadString();
                     break;
                 case "TemplateNameError":
-                    templateNameError = xmlReader.ReadElementString();
+                    templateNameError = xmlReader.ReadString();
                     break;
                 case "TemplateNameFormatError":
-                    templateNameFormatError = xmlReader.ReadElementString();
+                    templateNameFormatError = xmlReader.ReadString();
                     break;
                 case "TemplateNameDuplicateError":
-                    templateNameDuplicateError = xmlReader.ReadElementString();
+                    templateNameDuplicateError = xmlReader.ReadString();
                     break;
                 case "AttributeSelectionError":
-                    attributeSelectionError = xmlReader.ReadElementString();
+                    attributeSelectionError = xmlReader.ReadString();
                     break;
                 case "AttributeSelectionError1":
-                    attributeSelectionError1 = xmlReader.ReadElementString();
+                    attributeSelectionError1 = xmlReader.ReadString();
                     break;
                 case "AttributeSelectionError2":
-                    attributeSelectionError2 = xmlReader.ReadElementString();
+                    attributeSelectionError2 = xmlReader.ReadString();
                     break;
                 case "SaveReportTitle":
-                    saveReportTitle = xmlReader.ReadElementString();
+                    saveReportTitle = xmlReader.ReadString();
                     break;
                 case "ReportSaveText":
-                    saveReportText = xmlReader.ReadElementString();
+                    saveReportText = xmlReader.ReadString();
                     break;
                 case "SaveTemplateError":
-                    saveTemplateError = xmlReader.ReadElementString();
+                    saveTemplateError = xmlReader.ReadString();
                     break;
 
             }
@@ -511,6 +511,10 @@ namespace Intermec.Application.SmartSystems.AssetViewer
                 {
                     this.treeViewAttributes.SelectedNode = this.treeViewAttributes.Nodes[0];
                 }
+            }
+            else
+            {
+                this.treeViewAttributes.EndUpdate();
             }
         }
 
@@ -643,34 +647,37 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
         private string GetComparison(string attributeComparison)
         {
+            // The comparison follows the quoted attribute name and a space; only a match at its
+            // start counts, so a symbol or word inside the value is passed over.
+            attributeComparison = attributeComparison.Substring(attributeComparison.IndexOf('\'', 1) + 2);
             int pos = -1;
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf("<>");
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf("!=");
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf("<=");
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf('<');
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf(">=");
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf('>');
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf('=');
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf("not begins");
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf("begins");
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf("not contains");
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf("contains");
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf("not ends");
-            if (pos < 0)
+            if (pos != 0)
                 pos = attributeComparison.IndexOf("ends");
-            if (pos >= 0)
+            if (pos == 0)
                 return attributeComparison.Substring(pos);
             return string.Empty;
         }
@@ -927,11 +934,11 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
             try
             {
-                //If saving new template check for duplicate names
+                //If saving new template, or saving as another name, check for duplicate names
                 int deviceCount = 0;
                 Global.DBReader.Query("SELECT COUNT (DeviceID) FROM Devices WHERE UniqueIdentifier = '" + templateName + "'");
                 bool result = Global.DBReader.ReadCount(ref deviceCount);
-                if (deviceCount > 0 && DeviceId < 0)
+                if (deviceCount > 0 && (DeviceId < 0 || sender == buttonSaveAs))
                 {
                     MessageBox.Show(templateNameDuplicateError, errorTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     this.textBoxTemplateName.Focus();
