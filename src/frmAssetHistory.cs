@@ -125,10 +125,10 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             switch (xmlReader.Name.ToString())
             {
                 case "Title":
-                    this.Text = xmlReader.ReadElementString();
+                    this.Text = xmlReader.ReadString();
                     break;
                 case "ButtonText_OK":
-                    buttonOK.Text = xmlReader.ReadElementString();
+                    buttonOK.Text = xmlReader.ReadString();
                     break;
             }
         }
@@ -181,6 +181,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
             {
                 frmAssetHistoryDetail frmTemp = new frmAssetHistoryDetail(dataGridViewHistoryDetails.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString());
                 frmTemp.ShowDialog(this);
+                frmTemp.Dispose();
             }
         }
 	}

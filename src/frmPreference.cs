@@ -51,6 +51,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 				// A missing key or value makes this throw, and the catch writes 0 so later reads
 				// find a DWord.
 				month = (int)rkSubKey.GetValue("AutoDeleteValue");
+				rkSubKey.Close();
 			}
 			catch 
 			{
@@ -58,6 +59,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 				RegistryKey rk = Registry.LocalMachine;
 				RegistryKey rkSubKey = rk.CreateSubKey(strKey);
 				rkSubKey.SetValue("AutoDeleteValue", 0, RegistryValueKind.DWord);
+				rkSubKey.Close();
 			}
 
 			// The control is disabled by default
@@ -157,28 +159,28 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 			switch(xmlReader.Name.ToString())
 			{
 				case ("TextBoxText_Pref"):
-					// ReadElementString moves past the element, so the outer loop continues from
-					// the following node.
-					txtPref.Text = xmlReader.ReadElementString();
+					// ReadString stops on the element's end tag, so the outer loop's Read moves on
+					// to the following node.
+					txtPref.Text = xmlReader.ReadString();
 					break;
 				case ("Title"):
-					this.Text = xmlReader.ReadElementString();
+					this.Text = xmlReader.ReadString();
 					break;
 				case ("LabelText_Month"):
-					lblMonth.Text = xmlReader.ReadElementString();
+					lblMonth.Text = xmlReader.ReadString();
 					break;
 				case ("ButtonText_OK"):
-					btnOK.Text = xmlReader.ReadElementString();
+					btnOK.Text = xmlReader.ReadString();
 					break;
 				case ("ButtonText_Cancel"):
-					btnCancel.Text = xmlReader.ReadElementString();
+					btnCancel.Text = xmlReader.ReadString();
 					break;
 				case ("CheckBoxText_Delete"):
-					ckbDelete.Text = xmlReader.ReadElementString();
+					ckbDelete.Text = xmlReader.ReadString();
 					break;
 				// This replaces the default message text for a missing auto-delete value.
 				case ("AutoDeleteError"):
-					error = xmlReader.ReadElementString();
+					error = xmlReader.ReadString();
 					break;
 			}
 		}
@@ -328,8 +330,8 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 				}
 				catch
 				{
-					// A failed notify sets Abort here, but the assignment below replaces it with
-					// OK, so the dialog still closes as OK once the registry is written.
+					// A failed notify sets Abort here, which the assignment below keeps, so the
+					// caller reports it once the registry is written.
 					DialogResult = DialogResult.Abort;
 				}
 			}
@@ -347,8 +349,10 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 			}
 			else
 				rkSubKey.SetValue("AutoDeleteValue", 0, RegistryValueKind.DWord);
+			rkSubKey.Close();
 
-			DialogResult = DialogResult.OK;
+			if (DialogResult != DialogResult.Abort)
+				DialogResult = DialogResult.OK;
 		}
 
 		private void ckbDelete_CheckedChanged(object sender, System.EventArgs e)
