@@ -792,6 +792,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
                 if (Global.DBReader.ReadTable(dt2))
                 {
                     this.textBoxTemplateName.Text = dt2.Rows[0]["UniqueIdentifier"].ToString();
+                    this.SearchName = this.textBoxTemplateName.Text;
                     this.textBoxTemplateName.Enabled = false;
 
                     LoadAttributesSelectionList();
@@ -938,7 +939,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
                 int deviceCount = 0;
                 Global.DBReader.Query("SELECT COUNT (DeviceID) FROM Devices WHERE UniqueIdentifier = '" + templateName + "'");
                 bool result = Global.DBReader.ReadCount(ref deviceCount);
-                if (deviceCount > 0 && (DeviceId < 0 || sender == buttonSaveAs))
+                if (deviceCount > 0 && (DeviceId < 0 || templateName != SearchName))
                 {
                     MessageBox.Show(templateNameDuplicateError, errorTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     this.textBoxTemplateName.Focus();
