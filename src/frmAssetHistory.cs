@@ -137,10 +137,10 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 		{
             // Single quotes in id are doubled so the value stays one SQL string literal, e.g.
             // O'Neil becomes 'O''Neil'; a null id queries for the empty string.
-            string prefix = "select UniqueID, HistoryID, ServerTimeStamp, AssetMessage " + "from AssetHistory where UniqueID = '" + (id ?? string.Empty).Replace("'", "''") + "' order by ServerTimeStamp";
+            string query = "select UniqueID, HistoryID, ServerTimeStamp, AssetMessage " + "from AssetHistory where UniqueID = '" + (id ?? string.Empty).Replace("'", "''") + "' order by ServerTimeStamp";
 
             DataTable assetdata = new DataTable();
-            Global.DBReader.Query(prefix);
+            Global.DBReader.Query(query);
             Global.DBReader.ReadTable(assetdata);
 
 			dataGridViewHistoryDetails.DataSource = assetdata;

@@ -31,7 +31,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
         {
             string NameWithAttr = name;
             for (int i = 0; ((attrColl != null) && (i < attrColl.Count)); i++)
-                NameWithAttr = NameWithAttr += " " + attrColl.Item(i).Name + " " + attrColl.Item(i).Value;
+                NameWithAttr += " " + attrColl.Item(i).Name + " " + attrColl.Item(i).Value;
             return NameWithAttr;
         }
 
@@ -77,8 +77,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
                 treeViewHistoryDetails.Nodes.Clear();
 
                 treeViewHistoryDetails.Nodes.Add(new TreeNode(NameWithAttributes(xmlDoc.DocumentElement.Name, xmlDoc.DocumentElement.Attributes)));
-                TreeNode tNode = new TreeNode();
-                tNode = treeViewHistoryDetails.Nodes[0];
+                TreeNode tNode = treeViewHistoryDetails.Nodes[0];
                 AddNode(xmlDoc.DocumentElement, tNode);
                 treeViewHistoryDetails.ExpandAll();
                 treeViewHistoryDetails.EndUpdate();
