@@ -208,7 +208,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
             // A type header node is named after the record count of the first device under it, so
             // selecting a header still resolves to a row. Only its details are then hidden.
-            DataRowView drv = dv[(Convert.ToInt16(e.Node.Name))];
+            DataRowView drv = dv[Convert.ToInt16(e.Node.Name)];
             
             if (e.Node.Parent!=null)
             {
@@ -292,9 +292,9 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
                     // The rows are sorted by GuiDisplay, so a change in value starts a new group
                     // header. dTypeCount always indexes the most recently added header.
-                    if (drv["GuiDisplay"].ToString().ToString() != lastDeviceType)
+                    if (drv["GuiDisplay"].ToString() != lastDeviceType)
                     {
-                        lastDeviceType = drv["GuiDisplay"].ToString().ToString();
+                        lastDeviceType = drv["GuiDisplay"].ToString();
                         tn = new TreeNode();
                         tn.Name = recordCount.ToString();
                         tn.Text = lastDeviceType;
@@ -330,7 +330,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
         /// <summary>
         /// attributeComparison is shaped like "op value" or "not op value", for example "&gt;= 10"
         /// or "not begins AB". The operator is the text before the first space, searching from
-        /// position 4 when the prefix is "not". Both comparisons are ordinal-free string compares,
+        /// position 4 when the prefix is "not". Both comparisons are culture-sensitive string compares,
         /// not numeric ones, so "9" &gt; "10". An unknown operator returns false. A comparison
         /// string with no space makes IndexOf return -1 and Substring throw.
         /// </summary>
