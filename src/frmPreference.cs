@@ -25,7 +25,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 		int month =0;
 		public Intermec.DeviceManagement.SmartSystem.SS_ApiEx m_ssapi;
 		string strKey = "SOFTWARE\\Intermec\\SmartSystem\\AssetDBServer";
-		string threadID;
+		string processID;
 		string error = "Auto Delete Value is missing";
 		public bool m_connected;
 
@@ -76,8 +76,8 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
 			// The process id in hex makes the client name unique per running viewer, e.g. id 4660
 			// gives "AssetVwr1234".
-			threadID = Convert.ToString(System.Diagnostics.Process.GetCurrentProcess().Id, 16);
-			m_ssapi = new Intermec.DeviceManagement.SmartSystem.SS_ApiEx("AssetVwr" + threadID);
+			processID = Convert.ToString(System.Diagnostics.Process.GetCurrentProcess().Id, 16);
+			m_ssapi = new Intermec.DeviceManagement.SmartSystem.SS_ApiEx("AssetVwr" + processID);
 
 			uint ret;
 			try
@@ -92,7 +92,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 					case 0:
 						m_connected = true;
 						break;
-					case (uint)0xC16E0030:
+					case 0xC16E0030:
 						m_connected = false;
 						break;
 					default:
