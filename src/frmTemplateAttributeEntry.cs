@@ -47,7 +47,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
         /// <summary>
         /// Pairs the text shown to the user with the operator token the caller gets back, such as
-        /// "Is greater than" with "&gt;=".
+        /// "Is greater than" with "&gt;".
         /// </summary>
         public class COMPARISONLIST
         {

@@ -550,17 +550,17 @@ namespace Intermec.Application.SmartSystems.AssetViewer
 
                     if (!dataRow.IsNull("ParentObjectId"))
                         rootNode = AddParent(rootNode, dataRow["ParentObjectId"].ToString());
-                    TreeNodeCollection testObjNode = this.treeViewAttributeComparisons.Nodes;
+                    TreeNodeCollection collection = this.treeViewAttributeComparisons.Nodes;
 
-					int nodeIndex = testObjNode.IndexOfKey(rootNode.Name);
+					int nodeIndex = collection.IndexOfKey(rootNode.Name);
 					while( nodeIndex >= 0 )
 					{
-						testObjNode = testObjNode[nodeIndex].Nodes;						
+						collection = collection[nodeIndex].Nodes;						
 						rootNode = rootNode.Nodes[0];						
-						nodeIndex = testObjNode.IndexOfKey(rootNode.Name);
+						nodeIndex = collection.IndexOfKey(rootNode.Name);
 					}               
 
-					testObjNode.Add(rootNode);
+					collection.Add(rootNode);
                     
                 }
                 this.treeViewAttributeComparisons.ExpandAll();
@@ -590,7 +590,7 @@ namespace Intermec.Application.SmartSystems.AssetViewer
                             this.textBoxReportText.Text += andText;
                         }
                         lastNodeString = fn.FullPath.Replace('\\', '|');
-                        this.textBoxReportText.Text += lastNodeString; ;
+                        this.textBoxReportText.Text += lastNodeString;
                         firstElement = false;
 
                         if (fn.NextNode != null)
