@@ -53,6 +53,26 @@ namespace AssetViewer.Tests
             return selected;
         }
 
+        /// <summary>
+        /// Opens the saved search through Edit > Search > Edit and hands its entry dialog to act,
+        /// which saves or closes it; returns the searches listed afterwards.
+        /// </summary>
+        string EditSearch(string name, System.Action<frmTemplateEntry> act)
+        {
+            string listed = null;
+            Ui.When<frmTemplateSelection>(selection =>
+            {
+                ListBox list = Ui.Get<ListBox>(selection, "listBoxSearches");
+                list.SelectedIndex = list.Items.IndexOf(name);
+                Ui.When<frmTemplateEntry>(act);
+                Ui.Click(selection, "buttonEdit");
+                listed = string.Join(",", list.Items.Cast<string>());
+                selection.Close();
+            });
+            Ui.Click(Main, "searchToolStripMenuItem");
+            return listed;
+        }
+
         /// <summary>Runs the saved search through Edit > Search > Run; returns the devices listed.</summary>
         string RunSearch(string name, System.Action<frmComparisonReport> more = null)
         {
@@ -83,34 +103,25 @@ namespace AssetViewer.Tests
         {
             Assert.Equal("CE6", SaveSearch("CE6", "Operating System/Name", 0, "Windows CE", "Operating System/Version", 0, "6.0"));
 
-            string listed = null, criteria = null;
-            Ui.When<frmTemplateSelection>(selection =>
+            string criteria = null;
+            string listed = EditSearch("CE6", entry =>
             {
-                ListBox list = Ui.Get<ListBox>(selection, "listBoxSearches");
-                Ui.When<frmTemplateEntry>(entry =>
+                TreeView chosen = Ui.Get<TreeView>(entry, "treeViewAttributeComparisons");
+                criteria = Ui.Tree(chosen);
+                TreeNodeCollection leaves = chosen.Nodes[0].Nodes[0].Nodes;
+                chosen.SelectedNode = leaves.Cast<TreeNode>().First(n => n.Text.StartsWith("'Version'"));
+                Ui.When<frmTemplateAttributeEntry>(a => { Ui.Get<TextBox>(a, "textBoxAttributeValue").Text = "5.0"; Ui.Click(a, "buttonAdd"); });
+                Ui.Click(entry, "editToolStripMenuItem");
+                chosen.SelectedNode = leaves.Cast<TreeNode>().First(n => n.Text.StartsWith("'Name'"));
+                Ui.Click(entry, "buttonRemove");
+                criteria += "\n" + Ui.Tree(chosen);
+                Ui.When<frmTemplateSaveAs>(saveAs =>
                 {
-                    TreeView chosen = Ui.Get<TreeView>(entry, "treeViewAttributeComparisons");
-                    criteria = Ui.Tree(chosen);
-                    TreeNodeCollection leaves = chosen.Nodes[0].Nodes[0].Nodes;
-                    chosen.SelectedNode = leaves.Cast<TreeNode>().First(n => n.Text.StartsWith("'Version'"));
-                    Ui.When<frmTemplateAttributeEntry>(a => { Ui.Get<TextBox>(a, "textBoxAttributeValue").Text = "5.0"; Ui.Click(a, "buttonAdd"); });
-                    Ui.Click(entry, "editToolStripMenuItem");
-                    chosen.SelectedNode = leaves.Cast<TreeNode>().First(n => n.Text.StartsWith("'Name'"));
-                    Ui.Click(entry, "buttonRemove");
-                    criteria += "\n" + Ui.Tree(chosen);
-                    Ui.When<frmTemplateSaveAs>(saveAs =>
-                    {
-                        Ui.Get<TextBox>(saveAs, "textBoxSearchName").Text = "CE6 copy";
-                        Ui.Click(saveAs, "buttonOK");
-                    });
-                    Ui.Click(entry, "buttonSaveAs");
+                    Ui.Get<TextBox>(saveAs, "textBoxSearchName").Text = "CE6 copy";
+                    Ui.Click(saveAs, "buttonOK");
                 });
-                list.SelectedIndex = 0;
-                Ui.Click(selection, "buttonEdit");
-                listed = string.Join(",", list.Items.Cast<string>());
-                selection.Close();
+                Ui.Click(entry, "buttonSaveAs");
             });
-            Ui.Click(Main, "searchToolStripMenuItem");
 
             Assert.Equal("CE6,CE6 copy", listed);
             Assert.Contains("    'Name' = Windows CE\n", criteria);
@@ -126,21 +137,14 @@ namespace AssetViewer.Tests
             Assert.Equal(1, Count("select count(*) from AttributeValues where AttributeValue = 'contains a=b'"));
 
             string value = null;
-            Ui.When<frmTemplateSelection>(selection =>
+            EditSearch("Scheme", entry =>
             {
-                Ui.When<frmTemplateEntry>(entry =>
-                {
-                    TreeView chosen = Ui.Get<TreeView>(entry, "treeViewAttributeComparisons");
-                    chosen.SelectedNode = chosen.Nodes[0].Nodes[0].Nodes[0];
-                    Ui.When<frmTemplateAttributeEntry>(a => { value = Ui.Get<ComboBox>(a, "comboBoxComparison").SelectedIndex + " " + Ui.Get<TextBox>(a, "textBoxAttributeValue").Text; a.Close(); });
-                    Ui.Click(entry, "editToolStripMenuItem");
-                    entry.Close();
-                });
-                Ui.Get<ListBox>(selection, "listBoxSearches").SelectedIndex = 0;
-                Ui.Click(selection, "buttonEdit");
-                selection.Close();
+                TreeView chosen = Ui.Get<TreeView>(entry, "treeViewAttributeComparisons");
+                chosen.SelectedNode = chosen.Nodes[0].Nodes[0].Nodes[0];
+                Ui.When<frmTemplateAttributeEntry>(a => { value = Ui.Get<ComboBox>(a, "comboBoxComparison").SelectedIndex + " " + Ui.Get<TextBox>(a, "textBoxAttributeValue").Text; a.Close(); });
+                Ui.Click(entry, "editToolStripMenuItem");
+                entry.Close();
             });
-            Ui.Click(Main, "searchToolStripMenuItem");
             Assert.Equal("10 a=b", value);
         }
 
@@ -150,25 +154,17 @@ namespace AssetViewer.Tests
             SaveSearch("CE6", "Operating System/Name", 0, "Windows CE");
             SaveSearch("Low", "Battery/Status", 0, "Low");
             string message = null;
-            Ui.When<frmTemplateSelection>(selection =>
+            EditSearch("CE6", entry =>
             {
-                Ui.When<frmTemplateEntry>(entry =>
+                Ui.When<frmTemplateSaveAs>(saveAs =>
                 {
-                    Ui.When<frmTemplateSaveAs>(saveAs =>
-                    {
-                        Ui.Get<TextBox>(saveAs, "textBoxSearchName").Text = "Low";
-                        Ui.WhenMessage((box, text) => { message = text; box.Close(); });
-                        Ui.Click(saveAs, "buttonOK");
-                    });
-                    Ui.Click(entry, "buttonSaveAs");
-                    entry.Close();
+                    Ui.Get<TextBox>(saveAs, "textBoxSearchName").Text = "Low";
+                    Ui.WhenMessage((box, text) => { message = text; box.Close(); });
+                    Ui.Click(saveAs, "buttonOK");
                 });
-                ListBox list = Ui.Get<ListBox>(selection, "listBoxSearches");
-                list.SelectedIndex = list.Items.IndexOf("CE6");
-                Ui.Click(selection, "buttonEdit");
-                selection.Close();
+                Ui.Click(entry, "buttonSaveAs");
+                entry.Close();
             });
-            Ui.Click(Main, "searchToolStripMenuItem");
             Assert.Contains("The search name entered already exists", message);
         }
 
